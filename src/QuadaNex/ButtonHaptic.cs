@@ -21,6 +21,8 @@ namespace QuadaNex {
 
         void OnClick()
         {
+            if (canPlay && GameController._hapticIsEnabled)
+                Handheld.Vibrate();
         }
     }
 }

@@ -43,6 +43,7 @@ namespace QuadaNex
             // Must come before any saved-data access; reads and writes use the keys installed
             // here.
             CheckSaveData();
+            _hapticIsEnabled = SavingData.GetIntData("HapticEnable", 0) == 1;
 
 
             GameState = EGameState.Menu;

@@ -1,0 +1,13 @@
+namespace QuadaNex
+{
+    public enum EGameState
+    {
+        Menu,
+        FastRune,
+        DescriptionRune,
+        ManyRunes,
+        Description,
+        ManyRunesResult,
+        Howto
+    }
+}
