@@ -105,6 +105,8 @@ public class ClassicSceneTests
             Assert.Equal(key + "_", App.Sprite("Result_" + i + "/Rune"));
         }
         Assert.Null(Scenes.Find("Result_2"));
+        runes.AfterSelectAllRunes();
+        Assert.Single(Engine.Objects, go => go.name == "Result_0");
 
         App.Tap("Restart");
         Engine.Wait(3);

@@ -1,3 +1,4 @@
+using System;
 using QuadaNex;
 using UnityEngine;
 using Xunit;
@@ -6,9 +7,20 @@ public class ComponentTests
 {
     private static T Build<T>(params object[] fields) where T : Component, new()
     {
+        return Build<T>(go => { }, fields);
+    }
+
+    /// <summary>A new start with one object: prepare adds what the component needs at its Awake.</summary>
+    private static T Build<T>(Action<GameObject> prepare, params object[] fields) where T : Component, new()
+    {
         Engine.Reset(App.NewPrefs());
         T component = null;
-        Engine.Build(() => component = Scenes.Add<T>(Scenes.Node("Object"), fields));
+        Engine.Build(() =>
+        {
+            var go = Scenes.Node("Object");
+            prepare(go);
+            component = Scenes.Add<T>(go, fields);
+        });
         return component;
     }
 
@@ -55,18 +67,12 @@ public class ComponentTests
     [Fact]
     public void FlickerColorCyclesTheMaterialUntilStopped()
     {
-        Engine.Reset(App.NewPrefs());
-        Renderer renderer = null;
-        Engine.Build(() =>
-        {
-            var go = Scenes.Node("Object");
-            renderer = go.AddComponent<Renderer>();
-            Scenes.Add<FlickerColor>(go, "_runOnStart", true, "_colors", new[] { Red, Blue });
-        });
+        var flicker = Build<FlickerColor>(go => go.AddComponent<Renderer>(), "_runOnStart", true, "_colors", new[] { Red, Blue });
+        var renderer = flicker.GetComponent<Renderer>();
         Assert.Equal(Red, renderer.material.color);
         Engine.Wait(0.2f);
         Assert.Equal(Blue, renderer.material.color);
-        renderer.GetComponent<FlickerColor>().FlickerStop();
+        flicker.FlickerStop();
         Engine.Wait(0.5f);
         Assert.Equal(Blue, renderer.material.color);
     }
@@ -74,22 +80,19 @@ public class ComponentTests
     [Fact]
     public void ColorizeSpriteTweensTheMaterialToItsNextColour()
     {
-        Engine.Reset(App.NewPrefs());
-        Renderer renderer = null;
-        Engine.Build(() =>
+        var colorize = Build<ColorizeSprite>(go =>
         {
-            var go = Scenes.Node("Object");
-            renderer = go.AddComponent<Renderer>();
+            go.AddComponent<Renderer>();
             go.AddComponent<TweenColor>().enabled = false;
-            Scenes.Add<ColorizeSprite>(go, "_colors", new[] { Red, Blue }, "_duration", 1f, "_delay", 0.5f);
-        });
+        }, "_colors", new[] { Red, Blue }, "_duration", 1f, "_delay", 0.5f);
+        var renderer = colorize.GetComponent<Renderer>();
         Engine.Wait(0.5f);
         Assert.Equal(Color.white, renderer.material.color);
         Engine.Wait(1.1f);
         Assert.Equal(Blue, renderer.material.color);
-        renderer.GetComponent<ColorizeSprite>().StartColorize();
-        renderer.GetComponent<ColorizeSprite>().StopColorize();
-        Assert.False(renderer.GetComponent<TweenColor>().enabled);
+        colorize.StartColorize();
+        colorize.StopColorize();
+        Assert.False(colorize.GetComponent<TweenColor>().enabled);
     }
 
     [Fact]

@@ -240,7 +240,7 @@ namespace UnityEngine
         /// </summary>
         internal static void Call(object target, string name, params object[] args)
         {
-            var method = target is MonoBehaviour ? Method(target.GetType(), name) : null;
+            var method = target is MonoBehaviour behaviour && !behaviour.destroyed ? Method(target.GetType(), name) : null;
             if (method == null)
             {
                 return;
