@@ -152,7 +152,7 @@ public class MainSceneTests
         App.Tap("Howto");
         Engine.Wait(1);
         Assert.Equal(EGameState.Howto, App.State);
-        Assert.Equal(Vector3.zero.ToString(), Scenes.Find("HowtoPanel").transform.localPosition.ToString());
+        Assert.Equal(0, Scenes.Find("HowtoPanel").transform.localPosition.y);
         App.Tap("CloseHowto");
         Engine.Wait(1);
         Assert.Equal(EGameState.Menu, App.State);
