@@ -180,18 +180,16 @@ namespace UnityEngine
                 .OfType<MonoBehaviour>().Where(b => b.enabled && b.awoken && !b.destroyed).ToList();
         }
 
-        internal static void Created(GameObject root)
+        /// <summary>A new component wakes at once on an active object, or once the scene being built is set up.</summary>
+        internal static void Added(Component component)
         {
-            foreach (var component in root.transform.Tree().SelectMany(t => t.gameObject.components).ToList())
+            if (building)
             {
-                if (building)
-                {
-                    pending.Add(component);
-                }
-                else if (component.gameObject.activeInHierarchy)
-                {
-                    Wake(component, false);
-                }
+                pending.Add(component);
+            }
+            else if (component.gameObject.activeInHierarchy)
+            {
+                Wake(component, false);
             }
         }
 

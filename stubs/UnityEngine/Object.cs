@@ -46,7 +46,10 @@ namespace UnityEngine
             {
                 RemapFields(copy, map);
             }
-            Engine.Created(clone);
+            foreach (var component in clone.transform.Tree().SelectMany(t => t.gameObject.components).ToList())
+            {
+                Engine.Added(component);
+            }
             return (T)map[original];
         }
 
@@ -189,14 +192,7 @@ namespace UnityEngine
             var component = new T();
             component.gameObject = this;
             components.Add(component);
-            if (Engine.building)
-            {
-                Engine.pending.Add(component);
-            }
-            else if (activeInHierarchy)
-            {
-                Engine.Wake(component, false);
-            }
+            Engine.Added(component);
             return component;
         }
 
