@@ -34,7 +34,8 @@ namespace QuadaNex
         public static void SetString(string key, string value)
         {
             var index = UnityEngine.Random.Range(0, keys.Length);
-            var data = Convert.ToBase64String(CreateAes(index).EncryptCbc(Encoding.UTF8.GetBytes(value), new byte[16]));
+            var bytes = Encoding.UTF8.GetBytes(value);
+            var data = Convert.ToBase64String(CreateAes(index).CreateEncryptor().TransformFinalBlock(bytes, 0, bytes.Length));
             PlayerPrefs.SetString(key, string.Format("{0}:{1}:{2}", index, data, Check(index, key, data)));
         }
 
@@ -47,24 +48,26 @@ namespace QuadaNex
             {
                 return defaultValue;
             }
-            return Encoding.UTF8.GetString(CreateAes(index).DecryptCbc(Convert.FromBase64String(parts[1]), new byte[16]));
+            var bytes = Convert.FromBase64String(parts[1]);
+            return Encoding.UTF8.GetString(CreateAes(index).CreateDecryptor().TransformFinalBlock(bytes, 0, bytes.Length));
         }
 
         private static byte[] Secret(int index)
         {
-            return SHA256.HashData(Encoding.UTF8.GetBytes(SetPrivatKey + keys[index]));
+            return SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(SetPrivatKey + keys[index]));
         }
 
         private static Aes CreateAes(int index)
         {
             var aes = Aes.Create();
             aes.Key = Secret(index);
+            aes.IV = new byte[16];
             return aes;
         }
 
         private static string Check(int index, string key, string data)
         {
-            return Convert.ToBase64String(HMACSHA256.HashData(Secret(index), Encoding.UTF8.GetBytes(key + ":" + data)));
+            return Convert.ToBase64String(new HMACSHA256(Secret(index)).ComputeHash(Encoding.UTF8.GetBytes(key + ":" + data)));
         }
     }
 }
