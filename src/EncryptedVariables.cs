@@ -9,22 +9,23 @@ public class EncryptedVariables
     [StructLayout(LayoutKind.Sequential)]
     public struct SafeFloat
     {
-        private float offset;
-        private float value;
+        private int offset;
+        private int value;
 
         /// <summary>
         /// Offset comes from the int overload with an exclusive max, so it is a whole number in
-        /// [-1000, 999]. A value of 5 with offset 300 is stored as 305, and GetValue returns 5.
+        /// [-1000, 999]. It is added to the float's bits, not to the float, so no digit is lost
+        /// and GetValue returns the very value stored.
         /// </summary>
         public SafeFloat(float value = 0)
         {
             offset = Random.Range(-1000, 1000);
-            this.value = value + offset;
+            this.value = System.BitConverter.SingleToInt32Bits(value) + offset;
         }
 
         public float GetValue()
         {
-            return value - offset;
+            return System.BitConverter.Int32BitsToSingle(value - offset);
         }
 
         /// <summary>

@@ -86,7 +86,7 @@ public class SoundManager : MonoBehaviour {
 		
 		while(true){
 			yield return new WaitForSeconds(GetComponent<AudioSource>().clip.length);
-			while (currentTrack == oldTrack){
+			while (currentTrack == oldTrack && _audioClip.Length > 1){
 				currentTrack = Random.Range(0, _audioClip.Length);
 			}
 			

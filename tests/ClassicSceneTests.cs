@@ -2,6 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -190,5 +191,11 @@ public class ClassicSceneTests
 
         StartMenu(prefs);
         Assert.Equal(0f, Scenes.Find("Music").GetComponent<SoundManager>()._audioSource.volume);
+
+        // A single track plays again when it ends.
+        Scenes.StartClassic(App.NewPrefs(), Url(FreePort()));
+        Scenes.Find("Music").GetComponent<SoundManager>()._audioClip = new[] { new AudioClip { name = "solo", length = 30 } };
+        Assert.True(Task.Run(() => Engine.Wait(31)).Wait(10000), "the music hangs");
+        Assert.Equal(2, Engine.Log.Count(line => line == "AudioSource.Play: solo"));
     }
 }

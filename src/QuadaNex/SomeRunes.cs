@@ -299,6 +299,7 @@ namespace QuadaNex
             _captionLabel1.updateAnchors = UIRect.AnchorUpdate.OnUpdate;
             _runeSprite1.updateAnchors = UIRect.AnchorUpdate.OnUpdate;
             _descriptionLabel1.updateAnchors = UIRect.AnchorUpdate.OnUpdate;
+            _chapterLabel2.updateAnchors = UIRect.AnchorUpdate.OnUpdate;
             _captionLabel2.updateAnchors = UIRect.AnchorUpdate.OnUpdate;
             _runeSprite2.updateAnchors = UIRect.AnchorUpdate.OnUpdate;
             _descriptionLabel2.updateAnchors = UIRect.AnchorUpdate.OnUpdate;
@@ -331,6 +332,7 @@ namespace QuadaNex
             _captionLabel1.UpdateAnchors();
             _runeSprite1.UpdateAnchors();
             _descriptionLabel1.UpdateAnchors();
+            _chapterLabel2.UpdateAnchors();
             _captionLabel2.UpdateAnchors();
             _runeSprite2.UpdateAnchors();
             _descriptionLabel2.UpdateAnchors();
@@ -345,6 +347,7 @@ namespace QuadaNex
             _captionLabel1.updateAnchors = UIRect.AnchorUpdate.OnEnable;
             _runeSprite1.updateAnchors = UIRect.AnchorUpdate.OnEnable;
             _descriptionLabel1.updateAnchors = UIRect.AnchorUpdate.OnEnable;
+            _chapterLabel2.updateAnchors = UIRect.AnchorUpdate.OnEnable;
             _captionLabel2.updateAnchors = UIRect.AnchorUpdate.OnEnable;
             _runeSprite2.updateAnchors = UIRect.AnchorUpdate.OnEnable;
             _descriptionLabel2.updateAnchors = UIRect.AnchorUpdate.OnEnable;
