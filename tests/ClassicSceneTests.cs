@@ -2,7 +2,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading.Tasks;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -195,7 +195,9 @@ public class ClassicSceneTests
         // A single track plays again when it ends.
         Scenes.StartClassic(App.NewPrefs(), Url(FreePort()));
         Scenes.Find("Music").GetComponent<SoundManager>()._audioClip = new[] { new AudioClip { name = "solo", length = 30 } };
-        Assert.True(Task.Run(() => Engine.Wait(31)).Wait(10000), "the music hangs");
+        var frames = new Thread(() => Engine.Wait(31)) { IsBackground = true };
+        frames.Start();
+        Assert.True(frames.Join(10000), "the music hangs");
         Assert.Equal(2, Engine.Log.Count(line => line == "AudioSource.Play: solo"));
     }
 }
