@@ -63,7 +63,7 @@ namespace QuadaNex {
         IEnumerator PlayOneShoot(float delay, int numberClip)
         {
             yield return new WaitForSeconds(delay);
-            MonoSingleton<SoundController>.Instance.PlayOneShotClip(0, numberClip);
+            SoundController.Instance.PlayOneShotClip(0, numberClip);
         }
 
         [Serializable]

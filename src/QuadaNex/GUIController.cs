@@ -35,12 +35,12 @@ namespace QuadaNex
         /// </summary>
         private void Start()
         {
-            _gameController = MonoSingleton<GameController>.Instance;
-            _guiAnimator = MonoSingleton<GUIAnimator>.Instance;
-            _fastRunes = MonoSingleton<FastRunes>.Instance;
-            _adsController = MonoSingleton<AdsController>.Instance;
-            _descriptionRunes = MonoSingleton<DescriptionRunes>.Instance;
-            _someRunes = MonoSingleton<SomeRunes>.Instance;
+            _gameController = GameController.Instance;
+            _guiAnimator = GUIAnimator.Instance;
+            _fastRunes = FastRunes.Instance;
+            _adsController = AdsController.Instance;
+            _descriptionRunes = DescriptionRunes.Instance;
+            _someRunes = SomeRunes.Instance;
             _guiAnimator.PlayTweenersGroup("Run");
         }
 

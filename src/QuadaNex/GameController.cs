@@ -55,7 +55,7 @@ namespace QuadaNex
             // yet.
             var language = SavingData.GetStringData("Language", I2.Loc.LocalizationManager.CurrentLanguage);
             I2.Loc.LocalizationManager.CurrentLanguage = language;
-            MonoSingleton<GUIController>.Instance.UpdateLanguage(language);
+            GUIController.Instance.UpdateLanguage(language);
             _gameIsRun = true;
 
             Invoke("PostInitialize", 1.0f);
