@@ -162,7 +162,7 @@ public class OtherGames : MonoBehaviour {
 			yield break;
 		}
 		urlLink [number] = link;
-		Transform newGame = (Transform)Instantiate (clone);
+		Transform newGame = Instantiate (clone);
 		newGame.gameObject.SetActive(true);
 		newGame.name = number.ToString();
 		newGame.parent = contentParent;

@@ -102,7 +102,7 @@ public class Runes : MonoBehaviour {
 
 	void AddRuneToTable (int number, int spriteName)
 	{
-		Transform rune = (Transform)Instantiate (cloneRune);
+		Transform rune = Instantiate (cloneRune);
 		rune.parent = runesParent;
 		rune.localScale = Vector3.one;
 		
@@ -188,7 +188,7 @@ public class Runes : MonoBehaviour {
 		selectAvaliable = false;
 		scaleLabel = 335;
 		for (int i = 0, count =selectedRunes.Length; i < count ; i++) {
-			Transform result = (Transform)Instantiate (cloneResult);
+			Transform result = Instantiate (cloneResult);
 			result.parent = parentResult;
 			result.localPosition = new Vector3 (-225, scaleLabel, 0);
 			result.localScale = Vector3.one;
