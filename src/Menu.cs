@@ -19,7 +19,7 @@ public class Menu : MonoBehaviour {
 	{
 		typeDivination = int.Parse (UIButton.current.name.Substring (0,1));
 		Debug.Log (typeDivination);
-		StartCoroutine (LoadnNextLevel (1));
+		StartCoroutine (LoadNextLevel (1));
 	}
 
 	public void FastDivination ()
@@ -48,10 +48,10 @@ public class Menu : MonoBehaviour {
 
 	public void Description ()
 	{
-		StartCoroutine (LoadnNextLevel (2));
+		StartCoroutine (LoadNextLevel (2));
 	}
 
-	IEnumerator LoadnNextLevel (int level){
+	IEnumerator LoadNextLevel (int level){
 		taLoading.PlayReverse ();
 		yield return new WaitForSeconds (1.1f);
 		loadFromMenu = 1;
@@ -116,7 +116,7 @@ public class Menu : MonoBehaviour {
 				otherGames.HideOterGames();
 				runFastDivination=0;
 			}else{
-				StartCoroutine (LoadnNextLevel (-1));
+				StartCoroutine (LoadNextLevel (-1));
 			}
 		}
 	}

@@ -26,10 +26,10 @@ public class Runes : MonoBehaviour {
 
 	public void  ResetScene ()
 	{
-		StartCoroutine (LoadnNextLevel (0));
+		StartCoroutine (LoadNextLevel (0));
 	}
 
-	IEnumerator LoadnNextLevel (int level){
+	IEnumerator LoadNextLevel (int level){
 		if (Menu.loadFromMenu == 0) {
 			taLoading.from = 0;
 			taLoading.to = 1;
@@ -96,7 +96,7 @@ public class Runes : MonoBehaviour {
 	void Update ()
 	{
 		if (Input.GetKeyDown (KeyCode.Escape)) {
-			StartCoroutine(LoadnNextLevel (0));
+			StartCoroutine(LoadNextLevel (0));
 		}
 	}
 

@@ -7,7 +7,7 @@ namespace QuadaNex {
     /// </summary>
     public class AdsController : MonoSingleton<AdsController>
     {
-        private bool _banerrLoaded;
+        private bool _bannerLoaded;
         
         void Start()
         {
@@ -39,7 +39,7 @@ namespace QuadaNex {
         {
             // Until a load event arrives, each ShowBanner call issues a new request instead of
             // showing.
-            if (_banerrLoaded)
+            if (_bannerLoaded)
             {
                 SA.CrossPlatform.Ads.SA_AdMobController.ShowBanner();
             }
@@ -54,7 +54,7 @@ namespace QuadaNex {
         /// </summary>
         public void HideBanner()
         {
-            if (_banerrLoaded)
+            if (_bannerLoaded)
             {
                 SA.CrossPlatform.Ads.SA_AdMobController.HideBanner();
             }
@@ -64,7 +64,7 @@ namespace QuadaNex {
 
         void HandleBannerLoaded(object sender, EventArgs args)
         {
-            _banerrLoaded = true;
+            _bannerLoaded = true;
         }
 
         /// <summary>
@@ -72,7 +72,7 @@ namespace QuadaNex {
         /// </summary>
         void HandleBannerFailedToLoad(object sender, AdFailedToLoadEventArgs args)
         {
-            _banerrLoaded = false;
+            _bannerLoaded = false;
         }
 
         void HandleInterstitialLoaded(object sender, EventArgs args)

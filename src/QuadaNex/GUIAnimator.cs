@@ -20,14 +20,14 @@ namespace QuadaNex {
         public void PlayTweenersGroup(string nameGroup, float mainDelay = 0.0f)
         {
             StartCoroutine(MainDelay(
-                _allTweneers.Find(_allTweneers => _allTweneers._name == nameGroup)._tweeners,
+                _allTweneers.Find(group => group._name == nameGroup)._tweeners,
                 mainDelay));
         }
 
         public void PlayTweenersGroup(int idGroup, float mainDelay = 0.0f)
         {
             StartCoroutine(MainDelay(
-                _allTweneers.Find(_allTweneers => _allTweneers._id == idGroup)._tweeners,
+                _allTweneers.Find(group => group._id == idGroup)._tweeners,
                 mainDelay));
         }
 
@@ -55,12 +55,12 @@ namespace QuadaNex {
                 // with motion start.
                 if (item._soundEffect > -1)
                 {
-                    StartCoroutine(PlayOneShoot(item._tweener.delay, item._soundEffect));
+                    StartCoroutine(PlayOneShot(item._tweener.delay, item._soundEffect));
                 }
             }
         }
 
-        IEnumerator PlayOneShoot(float delay, int numberClip)
+        IEnumerator PlayOneShot(float delay, int numberClip)
         {
             yield return new WaitForSeconds(delay);
             SoundController.Instance.PlayOneShotClip(0, numberClip);
