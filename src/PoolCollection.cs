@@ -49,7 +49,7 @@ public class PoolCollection : MonoBehaviour
     {
         try
         {
-            return _pools.Find((Pool _pools) => { return _pools._name == poolName; });
+            return _pools.Find((Pool pool) => { return pool._name == poolName; });
         }
         catch (Exception)
         { 

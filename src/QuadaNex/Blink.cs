@@ -10,7 +10,7 @@ namespace QuadaNex
         [SerializeField]
         private bool runOnStart;
 
-        private GameObject _cachedRenderer;
+        private GameObject _cachedGameObject;
 
         /// <summary>
         /// On first activation both Awake and OnEnable run. The IsInvoking guard keeps the blink
@@ -18,7 +18,7 @@ namespace QuadaNex
         /// </summary>
         private void Awake()
         {
-            _cachedRenderer = this.gameObject;
+            _cachedGameObject = this.gameObject;
 
             if (runOnStart)
             {
@@ -28,7 +28,7 @@ namespace QuadaNex
 
         private void OnEnable()
         {
-            _cachedRenderer = this.gameObject;
+            _cachedGameObject = this.gameObject;
 
             if (runOnStart)
             {
@@ -58,17 +58,17 @@ namespace QuadaNex
         {
             CancelInvoke();
 
-            if (_cachedRenderer == null)
+            if (_cachedGameObject == null)
             {
-                _cachedRenderer = this.gameObject;
+                _cachedGameObject = this.gameObject;
             }
 
-            _cachedRenderer.SetActive(true);
+            _cachedGameObject.SetActive(true);
         }
 
         private void BlinkMethod()
         {
-            _cachedRenderer.SetActive(!_cachedRenderer.activeSelf);
+            _cachedGameObject.SetActive(!_cachedGameObject.activeSelf);
         }
     }
 }

@@ -9,7 +9,7 @@ namespace QuadaNex
     /// </summary>
     public class GUIController : MonoSingleton<GUIController>
     {
-        [FoldoutGroup("Общие настройки", 0), LabelText("Объекты спрятаные при локализации"), SuffixLabel("_hidenTransforms", Overlay = true)]
+        [FoldoutGroup("Общие настройки", 0), LabelText("Объекты спрятаные при локализации"), SuffixLabel("_hidenGameObjects", Overlay = true)]
         [SerializeField]
         private GameObject[] _hidenGameObjects;
 
